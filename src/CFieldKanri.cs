@@ -141,13 +141,14 @@ public class CFieldKanri : MonoBehaviour
             }
 
             // Each step forward removes 1 HP and 1 poison count. Death_PlayerProc is called when
-            // NHP reaches 0, and the status display is refreshed afterwards.
+            // NHP reaches 0, and its message is returned, since the caller writes the result over
+            // it. The status display is refreshed afterwards.
             if (CDataBase.PlayerDB.PoisonSW >= 1)
             {
                 CDataBase.PlayerDB.NHP--;
                 CDataBase.PlayerDB.PoisonSW--;
                 strShw = strShw + "\n毒に蝕まれ 1のダメージ！ ";
-                if (CDataBase.PlayerDB.NHP <= 0) { cBattle.Death_PlayerProc(strShw); };
+                if (CDataBase.PlayerDB.NHP <= 0) { cBattle.Death_PlayerProc(strShw); strShw = MsgTMP.text; };
                 cSub.Display_PcStatus();
             }
 
