@@ -692,7 +692,7 @@ public class CMain : MonoBehaviour
                     cSound.BGMPlay(this.BgmObj, 1);
                     this.MsgTMP.text = wMsg;
                     this.CtrlSW = 101;
-                    cSub.Get_HelpText(this.CtrlSW, this.SelPos);
+                    this.HelpTMP.text = cSub.Get_HelpText(this.CtrlSW, this.SelPos);
                     return;
                 }
 
@@ -715,7 +715,7 @@ public class CMain : MonoBehaviour
                 }
                 if (this.CtrlSW == 15)
                 {
-                    string wHelp = cSub.Get_HelpText(this.CtrlSW, this.SelPos);
+                    this.HelpTMP.text = cSub.Get_HelpText(this.CtrlSW, this.SelPos);
                 }
             }
             return;
@@ -737,7 +737,7 @@ public class CMain : MonoBehaviour
                 }
                 if (this.CtrlSW == 15)
                 {
-                    string wHelp = cSub.Get_HelpText(this.CtrlSW, this.SelPos);
+                    this.HelpTMP.text = cSub.Get_HelpText(this.CtrlSW, this.SelPos);
                 }
             }
             return;
