@@ -105,7 +105,7 @@ public class MaouPlayer
         catch (TargetInvocationException e)
         {
             // Unity logs the exception and goes on with the next frame
-            Console.WriteLine(e.InnerException);
+            Console.Error.WriteLine(e.InnerException);
         }
     }
 

@@ -89,7 +89,8 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public static void print(object message) { Console.WriteLine(message); }
+        // as Debug.Log: a line on the console, apart from the screen the player draws
+        public static void print(object message) { Console.Error.WriteLine(message); }
     }
 
     public enum Space { World, Self }
