@@ -18,6 +18,7 @@ namespace UnityEngine
             GameObject copy = new GameObject(src.name + "(Clone)") { tag = src.tag };
             foreach (Component c in src.components)
             {
+                if (c is Transform) { continue; }
                 Component cc = (Component)c.MemberwiseClone();
                 cc.gameObject = copy;
                 copy.components.Add(cc);

@@ -51,11 +51,9 @@ namespace UnityEngine
         public bool loop;
         public float time;
         public bool isPlaying { get; private set; }
-        /// <summary>Stand-in only: the last clip played once, for the player to show.</summary>
-        public AudioClip lastOneShot;
 
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 }
