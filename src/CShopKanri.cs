@@ -364,7 +364,7 @@ public class CShopKanri : MonoBehaviour
 					if (num6 == 1)
 					{
 						num7 = -1;
-						for (int i = 0; i < CDataBase.InvenDB.ItemNo.Length; i++)
+						for (int i = 0; i <= CDataBase.InvenDB.ItemNo.Length - 3; i++)
 						{
 							if (CDataBase.InvenDB.ItemNo[i] <= 0)
 							{
