@@ -1287,6 +1287,15 @@ public class CMain : MonoBehaviour
                     cSub.Display_PcStatus();
                     cSub.Display_CommandList(this.CtrlSW);
                     if (CDataBase.PlayerDB.GameOverSW >= 1) { return; }
+                    if (CDataBase.FieldDB.Ct >= 31)
+                    {
+                        CDataBase.FieldDB.Lv++;
+                        if (CDataBase.PlayerDB.FLv < CDataBase.FieldDB.Lv)
+                        {
+                            CDataBase.PlayerDB.FLv = CDataBase.FieldDB.Lv;
+                        }
+                        cField.Display_Field(CDataBase.FieldDB.Lv);
+                    }
                     if (CDataBase.FieldDB.Iv[CDataBase.FieldDB.Ct] <= 0)
                     {
                         cSound.SEPlay(this.SeObj, 1);
