@@ -531,17 +531,7 @@ public class CMain : MonoBehaviour
                     cSub.Display_CommandList(this.CtrlSW);
                     if (CDataBase.PlayerDB.GameOverSW >= 1) { return; }
 
-                    // After step 31 the field level goes up. The player's best level FLv only ever
-                    // increases.
-                    if (CDataBase.FieldDB.Ct >= 31)
-                    {
-                        CDataBase.FieldDB.Lv++;
-                        if (CDataBase.PlayerDB.FLv < CDataBase.FieldDB.Lv)
-                        {
-                            CDataBase.PlayerDB.FLv = CDataBase.FieldDB.Lv;
-                        }
-                        cField.Display_Field(CDataBase.FieldDB.Lv);
-                    }
+                    Proc_NextField();
                     // Iv holds the event for each step. A value ≤ 0 means nothing happens, and a
                     // value ≥ 1 is a monster number that starts a battle.
                     if (CDataBase.FieldDB.Iv[CDataBase.FieldDB.Ct] <= 0)
@@ -1287,15 +1277,7 @@ public class CMain : MonoBehaviour
                     cSub.Display_PcStatus();
                     cSub.Display_CommandList(this.CtrlSW);
                     if (CDataBase.PlayerDB.GameOverSW >= 1) { return; }
-                    if (CDataBase.FieldDB.Ct >= 31)
-                    {
-                        CDataBase.FieldDB.Lv++;
-                        if (CDataBase.PlayerDB.FLv < CDataBase.FieldDB.Lv)
-                        {
-                            CDataBase.PlayerDB.FLv = CDataBase.FieldDB.Lv;
-                        }
-                        cField.Display_Field(CDataBase.FieldDB.Lv);
-                    }
+                    Proc_NextField();
                     if (CDataBase.FieldDB.Iv[CDataBase.FieldDB.Ct] <= 0)
                     {
                         cSound.SEPlay(this.SeObj, 1);
@@ -1589,6 +1571,20 @@ public class CMain : MonoBehaviour
                 cSub.Display_CommandList(this.CtrlSW);
             }
             return;
+        }
+    }
+
+    // After step 31 the field level goes up. The player's best level FLv only ever increases.
+    private void Proc_NextField()
+    {
+        if (CDataBase.FieldDB.Ct >= 31)
+        {
+            CDataBase.FieldDB.Lv++;
+            if (CDataBase.PlayerDB.FLv < CDataBase.FieldDB.Lv)
+            {
+                CDataBase.PlayerDB.FLv = CDataBase.FieldDB.Lv;
+            }
+            cField.Display_Field(CDataBase.FieldDB.Lv);
         }
     }
 
