@@ -60,6 +60,16 @@ public sealed class Game : IDisposable
     public static string Help { get { return Text("HelpTx"); } }
     public static string Row(int row) { return Text("Com" + (row + 1) + "_Tx"); }
 
+    /// <summary>What the game logged to standard error while the action ran.</summary>
+    public static string Logged(Action act)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(log);
+        try { act(); } finally { Console.SetError(stderr); }
+        return log.ToString();
+    }
+
     public Game Keys(params string[] keys)
     {
         foreach (string k in keys) { Player.Key(k); }
