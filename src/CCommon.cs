@@ -235,8 +235,6 @@ public class CCommon : MonoBehaviour
         int _tRote = 0;
 
 
-        // Reads local Euler angles but writes a world rotation below, so on a child of a rotated
-        // parent the two do not match.
         _tRoteAngles = ObjUpd.transform.localEulerAngles;
 
         if (rotUPD == 0)
@@ -250,9 +248,11 @@ public class CCommon : MonoBehaviour
         // -- X軸の角度を更新
         if ((XYZ == "X") || (XYZ == "x"))
         {
-            // Unity reports Euler angles in 0 to 360, so a rotMax below zero is never approached
-            // through the negative range; e.g. at 350 with a -10 step the result is 340.
-            _tRote = (int)_tRoteAngles.x;
+            // Unity reports Euler angles in 0 to 360 and a little off a whole number, so the angle
+            // is rounded, and a negative step toward a rotMax below zero reads it 360 lower; e.g.
+            // at 350 with a -10 step toward -90 the result is -20.
+            _tRote = (int)Math.Round(_tRoteAngles.x);
+            if ((rotUPD < 0) && (_tRote - 360 >= rotMax)) { _tRote -= 360; }
             _tRote += rotUPD;
 
             if ((rotUPD > 0) && (rotMax < _tRote))
@@ -271,7 +271,8 @@ public class CCommon : MonoBehaviour
         // -- Y軸の角度を更新
         if ((XYZ == "Y") || (XYZ == "y"))
         {
-            _tRote = (int)_tRoteAngles.y;
+            _tRote = (int)Math.Round(_tRoteAngles.y);
+            if ((rotUPD < 0) && (_tRote - 360 >= rotMax)) { _tRote -= 360; }
             _tRote += rotUPD;
 
             if ((rotUPD > 0) && (rotMax < _tRote))
@@ -290,7 +291,8 @@ public class CCommon : MonoBehaviour
         // -- Z軸の角度を更新
         if ((XYZ == "Z") || (XYZ == "z"))
         {
-            _tRote = (int)_tRoteAngles.z;
+            _tRote = (int)Math.Round(_tRoteAngles.z);
+            if ((rotUPD < 0) && (_tRote - 360 >= rotMax)) { _tRote -= 360; }
             _tRote += rotUPD;
 
             if ((rotUPD > 0) && (rotMax < _tRote))
@@ -308,7 +310,7 @@ public class CCommon : MonoBehaviour
 
         // An axis other than X, Y or Z still rewrites the rotation from the read angles,
         // truncating nothing but returning 0.
-        ObjUpd.transform.rotation = Quaternion.Euler(_tRoteAngles);
+        ObjUpd.transform.localEulerAngles = _tRoteAngles;
 
         return (_IretVal);
 

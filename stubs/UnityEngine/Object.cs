@@ -99,7 +99,16 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 position;
-        public Vector3 localEulerAngles;
+        Vector3 euler;
+
+        // as Unity reads them back: each angle in 0 to 360
+        public Vector3 localEulerAngles
+        {
+            get { return euler; }
+            set { euler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
+        }
+
+        static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }
         public Vector3 localScale = new Vector3(1f, 1f, 1f);
 
         public Quaternion rotation
