@@ -353,17 +353,17 @@ public class CBattle : MonoBehaviour
                     // 35.
                     float wS = 0;
                     //必殺の乱数
-                    hit = CCommon.CreRan(1, 2);
+                    int hit2 = CCommon.CreRan(1, 2);
                     if (CDataBase.InvenDB.UseCnt[(wPos - 2)] == 1)
                     {
-                        hit = 1;    //使用回数があと１回のときは、必中にする
+                        hit2 = 1;    //使用回数があと１回のときは、必中にする
                     }
-                    if (hit == 1)
+                    if (hit2 == 1)
                     {
                         wS = (dmg + iNum) * 2.5f - tBtl.Def;       //ダメージ増加
                         tmpTx = " 必殺の手応え！";  //戦闘時表示取得
                     }
-                    if (hit != 1)
+                    if (hit2 != 1)
                     {
                         wS = (dmg + iNum) * 1.5f - tBtl.Def;       //ダメージ増加
                     }
