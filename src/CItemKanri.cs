@@ -165,7 +165,12 @@ public class CItemKanri : MonoBehaviour
 		{
 		    // Repair also runs the wear step on the repair tool's own slot, which it skipped when
 		    // restoring the others.
-		    if ( ItemTaikyu_Kaifuku(wPos) == 1 )
+		    if (CDataBase.InvenDB.UseCnt[wPos-2] <= 0)
+		    {
+		        Msg = Msg + CDataBase.ItemDB.Nm[k] + " は使用できない！\n";
+		        cSound.SEPlay(null,2);
+		    }
+		    else if ( ItemTaikyu_Kaifuku(wPos) == 1 )
 		    {
 		        Msg = Msg + CDataBase.ItemDB.Nm[k] + " を使った。\n";
 		        Msg += "各アイテムの耐久値が回復した！\n\n";
