@@ -846,10 +846,12 @@ public class CBattle : MonoBehaviour
         int[] wFP = CCommon.fParam_min_max(CDataBase.MonsDB.Pow[p]);
 
         w[0] = CDataBase.MonsDB.Nm[p] + "\n\n";
-        // The current HP is always taken from tBtl, even when the sheet is shown outside battle.
-        // When tmp_Battle_SW is 0 or less, a second HP line showing only the maximum is added.
-        w[0] = w[0] + " ＨＰ ： " + tBtl.NHP.ToString() + " / "
-                + CDataBase.MonsDB.hp[p].ToString() + "\n";
+        // In battle the current HP is taken from tBtl; outside battle only the maximum is shown.
+        if (CDataBase.tmp_Battle_SW >= 1)
+        {
+            w[0] = w[0] + " ＨＰ ： " + tBtl.NHP.ToString() + " / "
+                    + CDataBase.MonsDB.hp[p].ToString() + "\n";
+        }
         if (CDataBase.tmp_Battle_SW <= 0)
         {
             w[0] = w[0] + " ＨＰ ： " + CDataBase.MonsDB.hp[p].ToString() + "\n";

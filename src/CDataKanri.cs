@@ -66,7 +66,7 @@ public class CDataKanri : MonoBehaviour
 
         // FileShare.ReadWrite lets the file be opened even while another process holds it open for
         // writing.
-        FileStream stream = new FileStream(strPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+        using FileStream stream = new FileStream(strPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         StreamReader reader = new StreamReader(stream, Encoding.UTF8);
 
         string[] arrTitle = iContents.Split(",");
@@ -929,7 +929,7 @@ public class CDataKanri : MonoBehaviour
             return tmp1;
         }
 
-        FileStream strm1 = new FileStream(strPath1, FileMode.Open, FileAccess.Read);
+        using FileStream strm1 = new FileStream(strPath1, FileMode.Open, FileAccess.Read);
         BinaryReader sr1 = null;
 
         sr1 = new BinaryReader(strm1);
