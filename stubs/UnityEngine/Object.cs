@@ -120,7 +120,7 @@ namespace UnityEngine
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
         {
             Vector3 e = localEulerAngles;
-            localEulerAngles = new Vector3((e.x + xAngle) % 360f, (e.y + yAngle) % 360f, (e.z + zAngle) % 360f);
+            localEulerAngles = new Vector3(e.x + xAngle, e.y + yAngle, e.z + zAngle);
         }
     }
 }
