@@ -64,11 +64,9 @@ public class CShopKanri : MonoBehaviour
 		ShopMsgDef[0] = "＊ ここは治療院です。\n   正しき者の傷を癒しましょう。";
 		ShopMsgDef[1] = "＊ ここは鍛冶屋だ。\n   なにを修理するんだ？";
 		ShopMsgDef[2] = "＊ いらっしゃいませ。\n   なんの御用でしょうか？\n\n";
-		CShopKanri cShopKanri = this;
-		cShopKanri.ShopMsgDef[2] = cShopKanri.ShopMsgDef[2] + "   持物を売りたいんですね？\n   売りたいものを選んでください。";
+		ShopMsgDef[2] += "   持物を売りたいんですね？\n   売りたいものを選んでください。";
 		ShopMsgDef[3] = "＊ いらっしゃいませ。\n   なんの御用でしょうか？\n\n";
-		CShopKanri cShopKanri2 = this;
-		cShopKanri2.ShopMsgDef[3] = cShopKanri2.ShopMsgDef[3] + "   ご購入ですね。\n   欲しいものを選んでください。";
+		ShopMsgDef[3] += "   ご購入ですね。\n   欲しいものを選んでください。";
 		ShopNameTx[0] = "治療院";
 		ShopNameTx[1] = "鍛冶屋";
 		ShopNameTx[2] = "武器屋（売却）";
@@ -82,15 +80,15 @@ public class CShopKanri : MonoBehaviour
 
 	/// <summary>
 	/// optSW is only acted on from 21 to 26. Values 21 and 22 show the village itself. Values 23 to
-	/// 26 map through num - 1 to shop slots 0 to 3, so 23 is the healer and 26 is the weapon shop's
+	/// 26 map through wShop - 1 to shop slots 0 to 3, so 23 is the healer and 26 is the weapon shop's
 	/// buy view.
 	/// </summary>
 	public void Display_Village_Shop(int optSW, int SelPos)
 	{
 		if (optSW > 20 && optSW < 27)
 		{
-			int num = (optSW - 22) % 10;
-			string[] array = new string[2];
+			int wShop = (optSW - 22) % 10;
+			string[] wTx = new string[2];
 			if (optSW <= 22)
 			{
 				MonsImage.GetComponent<SpriteRenderer>().enabled = false;
@@ -126,20 +124,20 @@ public class CShopKanri : MonoBehaviour
 			}
 			else
 			{
-				MonsImage.GetComponent<SpriteRenderer>().sprite = ShopNPC[num - 1];
+				MonsImage.GetComponent<SpriteRenderer>().sprite = ShopNPC[wShop - 1];
 				MonsImage.GetComponent<SpriteRenderer>().enabled = true;
 				MonsImageFrm.GetComponent<SpriteRenderer>().enabled = true;
-				array[0] = ShopNameTx[num - 1];
-				array[1] = ShopMsgDef[num - 1];
+				wTx[0] = ShopNameTx[wShop - 1];
+				wTx[1] = ShopMsgDef[wShop - 1];
 				// The text is only assigned when it changes, so TextMeshPro does not rebuild the
 				// mesh every frame.
-				if (STitTMP.text != array[0])
+				if (STitTMP.text != wTx[0])
 				{
-					STitTMP.text = array[0];
+					STitTMP.text = wTx[0];
 				}
-				if (MsgTMP.text != array[1])
+				if (MsgTMP.text != wTx[1])
 				{
-					MsgTMP.text = array[1];
+					MsgTMP.text = wTx[1];
 				}
 			}
 		}
@@ -149,18 +147,18 @@ public class CShopKanri : MonoBehaviour
 	{
 		// The fee is 1 G per missing HP, so a player at full HP pays nothing and sees the "no
 		// healing needed" line.
-		int num = CDataBase.PlayerDB.MHP - CDataBase.PlayerDB.NHP;
-		string text = "＊ 癒しは必要なさそうですね。";
-		if (num >= 1)
+		int wFee = CDataBase.PlayerDB.MHP - CDataBase.PlayerDB.NHP;
+		string wMsg = "＊ 癒しは必要なさそうですね。";
+		if (wFee >= 1)
 		{
-			text = "＊ 治療には " + num + " G かかります。\n\n";
-			text += "   お金が足りない場合は、\n";
-			text += "   持っているお金の分だけ回復します。\n\n";
-			text += "   HP 1 ポイントあたり = 1 G です。";
+			wMsg = "＊ 治療には " + wFee + " G かかります。\n\n";
+			wMsg += "   お金が足りない場合は、\n";
+			wMsg += "   持っているお金の分だけ回復します。\n\n";
+			wMsg += "   HP 1 ポイントあたり = 1 G です。";
 		}
-		if (MsgTMP.text != text)
+		if (MsgTMP.text != wMsg)
 		{
-			MsgTMP.text = text;
+			MsgTMP.text = wMsg;
 		}
 	}
 
@@ -188,73 +186,73 @@ public class CShopKanri : MonoBehaviour
 	/// </summary>
 	public void Kajiya_Msg(int yPos)
 	{
-		int num = 0;
-		int num2 = 0;
+		int wItmNo = 0;
+		int wIdx = 0;
 		int inVal = 0;
-		int num4 = 0;
-		int num5 = 0;
-		string text = "";
-		string str = "";
+		int wUsed = 0;
+		int wErr = 0;
+		string wNm = "";
+		string wMsg = "";
 		// Clears the pending cost first, so an early return below leaves no stale price.
 		CDataBase.tmp_Data_int[0] = inVal;
 		if (yPos == 1)
 		{
 			for (int i = 0; i < CDataBase.InvenDB.ItemNo.Length; i++)
 			{
-				num = CDataBase.InvenDB.ItemNo[i];
-				if (num >= 1)
+				wItmNo = CDataBase.InvenDB.ItemNo[i];
+				if (wItmNo >= 1)
 				{
-					num2 = Array.IndexOf(CDataBase.ItemDB.No, num);
+					wIdx = Array.IndexOf(CDataBase.ItemDB.No, wItmNo);
 					// UseCnt is the durability left, since a repair sets it back to Tai. This
 					// value is the durability that has been used up.
-					num4 = CDataBase.ItemDB.Tai[num2] - CDataBase.InvenDB.UseCnt[i];
+					wUsed = CDataBase.ItemDB.Tai[wIdx] - CDataBase.InvenDB.UseCnt[i];
 					// Each item is priced at 75% of its value, scaled by the share of durability
 					// used, and truncated per item. With Tai 20, UseCnt 12 and Gol 100: 8 * 100 *
 					// 0.75 / 20 = 30 G. Light wear can truncate to 0 G.
-					inVal += (int)((double)num4 * (double)CDataBase.ItemDB.Gol[num2] * 0.75 / (double)CDataBase.ItemDB.Tai[num2]);
+					inVal += (int)((double)wUsed * CDataBase.ItemDB.Gol[wIdx] * 0.75 / CDataBase.ItemDB.Tai[wIdx]);
 				}
 			}
 			if (inVal <= 0)
 			{
-				str = "＊ 持物全部を修理するのか？\n　 修理の必要はなさそうだが...";
+				wMsg = "＊ 持物全部を修理するのか？\n　 修理の必要はなさそうだが...";
 			}
 			if (inVal >= 1)
 			{
-				str = "＊ 持物全部を修理するのか？\n　 " + inVal + " G で修理しよう。";
+				wMsg = "＊ 持物全部を修理するのか？\n　 " + inVal + " G で修理しよう。";
 			}
 		}
 		else if (yPos >= 2)
 		{
-			num = CDataBase.InvenDB.ItemNo[yPos - 2];
-			if (num <= 0)
+			wItmNo = CDataBase.InvenDB.ItemNo[yPos - 2];
+			if (wItmNo <= 0)
 			{
-				num5 = 1;
+				wErr = 1;
 			}
-			if (num >= 1)
+			if (wItmNo >= 1)
 			{
-				num2 = Array.IndexOf(CDataBase.ItemDB.No, num);
-				text = CDataBase.ItemDB.Nm[num2];
-				num4 = CDataBase.ItemDB.Tai[num2] - CDataBase.InvenDB.UseCnt[yPos - 2];
-				inVal = (int)((double)num4 * (double)CDataBase.ItemDB.Gol[num2] * 0.75 / (double)CDataBase.ItemDB.Tai[num2]);
+				wIdx = Array.IndexOf(CDataBase.ItemDB.No, wItmNo);
+				wNm = CDataBase.ItemDB.Nm[wIdx];
+				wUsed = CDataBase.ItemDB.Tai[wIdx] - CDataBase.InvenDB.UseCnt[yPos - 2];
+				inVal = (int)((double)wUsed * CDataBase.ItemDB.Gol[wIdx] * 0.75 / CDataBase.ItemDB.Tai[wIdx]);
 				if (inVal <= 0)
 				{
-					str = "＊ " + text + " か？\n　 修理の必要はなさそうだ。";
+					wMsg = "＊ " + wNm + " か？\n　 修理の必要はなさそうだ。";
 				}
 				if (inVal >= 1)
 				{
-					str = "＊ " + text + " だな？\n　 " + inVal + " G で修理しよう。";
+					wMsg = "＊ " + wNm + " だな？\n　 " + inVal + " G で修理しよう。";
 				}
 			}
 		}
 		// yPos 0, or an empty slot, falls back to the blacksmith's default view.
-		if (yPos == 0 || num5 == 1)
+		if (yPos == 0 || wErr == 1)
 		{
 			Display_Village_Shop(24, 0);
 			return;
 		}
-		if (MsgTMP.text != str)
+		if (MsgTMP.text != wMsg)
 		{
-			MsgTMP.text = str;
+			MsgTMP.text = wMsg;
 		}
 		CDataBase.tmp_Data_int[0] = inVal * -1;
 	}
@@ -269,21 +267,21 @@ public class CShopKanri : MonoBehaviour
 		{
 			for (int i = 0; i < CDataBase.InvenDB.ItemNo.Length; i++)
 			{
-				int num = CDataBase.InvenDB.ItemNo[i];
-				if (num >= 1)
+				int wItmNo = CDataBase.InvenDB.ItemNo[i];
+				if (wItmNo >= 1)
 				{
-					int num2 = Array.IndexOf(CDataBase.ItemDB.No, num);
-					CDataBase.InvenDB.UseCnt[i] = CDataBase.ItemDB.Tai[num2];
+					int wIdx = Array.IndexOf(CDataBase.ItemDB.No, wItmNo);
+					CDataBase.InvenDB.UseCnt[i] = CDataBase.ItemDB.Tai[wIdx];
 				}
 			}
 		}
 		if (yPos >= 2)
 		{
-			int num3 = CDataBase.InvenDB.ItemNo[yPos - 2];
-			if (num3 >= 1)
+			int wItmNo = CDataBase.InvenDB.ItemNo[yPos - 2];
+			if (wItmNo >= 1)
 			{
-				int num4 = Array.IndexOf(CDataBase.ItemDB.No, num3);
-				CDataBase.InvenDB.UseCnt[yPos - 2] = CDataBase.ItemDB.Tai[num4];
+				int wIdx = Array.IndexOf(CDataBase.ItemDB.No, wItmNo);
+				CDataBase.InvenDB.UseCnt[yPos - 2] = CDataBase.ItemDB.Tai[wIdx];
 			}
 		}
 	}
@@ -294,44 +292,44 @@ public class CShopKanri : MonoBehaviour
 	/// </summary>
 	public void Bukiya_Msg(int ySW, int yPos)
 	{
-		int num = 0;
-		int num2 = 0;
+		int wItmNo = 0;
+		int wIdx = 0;
 		int inVal = 0;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
-		int num6 = 0;
-		int num7 = 0;
-		string text = "";
-		string str = "";
+		int wOldIdx = 0;
+		int wTradeIn = 0;
+		int wErr = 0;
+		int wType = 0;
+		int wSlot = 0;
+		string wMsg = "";
+		string wTradeTx = "";
 		if (ySW == 1)
 		{
 			CDataBase.tmp_Data_int[0] = 0;
 			if (yPos >= 2)
 			{
-				num = CDataBase.InvenDB.ItemNo[yPos - 2];
-				if (num <= 0)
+				wItmNo = CDataBase.InvenDB.ItemNo[yPos - 2];
+				if (wItmNo <= 0)
 				{
-					num5 = 1;
+					wErr = 1;
 				}
-				if (num >= 1)
+				if (wItmNo >= 1)
 				{
-					num2 = Array.IndexOf(CDataBase.ItemDB.No, num);
+					wIdx = Array.IndexOf(CDataBase.ItemDB.No, wItmNo);
 					// Half the value is taken with integer division before the float math. With
 					// Gol 101, Tai 20 and UseCnt 10: 50 / 20 * 10 = 25 G.
-					inVal = (int)((float)(CDataBase.ItemDB.Gol[num2] / 2) / (float)CDataBase.ItemDB.Tai[num2] * (float)CDataBase.InvenDB.UseCnt[yPos - 2]);
+					inVal = (int)((float)(CDataBase.ItemDB.Gol[wIdx] / 2) / CDataBase.ItemDB.Tai[wIdx] * CDataBase.InvenDB.UseCnt[yPos - 2]);
 					if (inVal <= 0)
 					{
 						// A sale always pays at least 1 G, even for a fully worn item.
 						inVal = 1;
 					}
-					text = "＊ " + CDataBase.ItemDB.Nm[num2] + " ですね？\n";
-					text = text + "　 " + inVal + " G でお引き取りしましますよ！";
+					wMsg = "＊ " + CDataBase.ItemDB.Nm[wIdx] + " ですね？\n";
+					wMsg = wMsg + "　 " + inVal + " G でお引き取りしましますよ！";
 					CDataBase.tmp_Data_int[0] = inVal;
-					MsgTMP.text = text;
+					MsgTMP.text = wMsg;
 				}
 			}
-			if (yPos <= 1 || num5 == 1)
+			if (yPos <= 1 || wErr == 1)
 			{
 				Display_Village_Shop(25, 0);
 			}
@@ -345,91 +343,91 @@ public class CShopKanri : MonoBehaviour
 			CDataBase.tmp_Data_int[3] = 0;
 			if (yPos >= 2)
 			{
-				num = CDataBase.tmp_Bukiya_Itm[yPos - 2];
-				if (num <= 0)
+				wItmNo = CDataBase.tmp_Bukiya_Itm[yPos - 2];
+				if (wItmNo <= 0)
 				{
-					num5 = 1;
+					wErr = 1;
 				}
-				if (num >= 1)
+				if (wItmNo >= 1)
 				{
-					num2 = Array.IndexOf(CDataBase.ItemDB.No, num);
-					num6 = CDataBase.ItemDB.sw[num2];
-					inVal = CDataBase.ItemDB.Gol[num2];
+					wIdx = Array.IndexOf(CDataBase.ItemDB.No, wItmNo);
+					wType = CDataBase.ItemDB.sw[wIdx];
+					inVal = CDataBase.ItemDB.Gol[wIdx];
 					// Item types of 10 and above are treated like type 1 and go into a free
 					// inventory slot.
-					if (num6 >= 10)
+					if (wType >= 10)
 					{
-						num6 = 1;
+						wType = 1;
 					}
-					if (num6 == 1)
+					if (wType == 1)
 					{
-						num7 = -1;
+						wSlot = -1;
 						for (int i = 0; i <= CDataBase.InvenDB.ItemNo.Length - 3; i++)
 						{
 							if (CDataBase.InvenDB.ItemNo[i] <= 0)
 							{
-								num7 = i;
+								wSlot = i;
 								break;
 							}
 						}
-						// num5 = 2 means no free slot. The purchase is refused and only the
+						// wErr = 2 means no free slot. The purchase is refused and only the
 						// "inventory full" message is shown.
-						if (num7 <= -1)
+						if (wSlot <= -1)
 						{
-							num5 = 2;
-							text = "＊ 持物がいっぱいですね。\n";
-							text += "   不用品はお引き取りしますよ...";
+							wErr = 2;
+							wMsg = "＊ 持物がいっぱいですね。\n";
+							wMsg += "   不用品はお引き取りしますよ...";
 						}
 					}
 					// Types 2 and 3 replace the item equipped in slot 5 or slot 6. That item is
 					// traded in at the sell formula, and the trade-in value is added to the
 					// message.
-					if (num6 == 2)
+					if (wType == 2)
 					{
 						if (CDataBase.InvenDB.ItemNo[5] >= 1)
 						{
-							num3 = Array.IndexOf(CDataBase.ItemDB.No, CDataBase.InvenDB.ItemNo[5]);
-							num4 = (int)((float)(CDataBase.ItemDB.Gol[num3] / 2) / (float)CDataBase.ItemDB.Tai[num3] * (float)CDataBase.InvenDB.UseCnt[5]);
-							str = "\n\n";
-							str = str + "   装備中の " + CDataBase.ItemDB.Nm[num3] + " は、\n";
-							str = str + "　 " + num4 + " G でお引き取りします！";
+							wOldIdx = Array.IndexOf(CDataBase.ItemDB.No, CDataBase.InvenDB.ItemNo[5]);
+							wTradeIn = (int)((float)(CDataBase.ItemDB.Gol[wOldIdx] / 2) / CDataBase.ItemDB.Tai[wOldIdx] * CDataBase.InvenDB.UseCnt[5]);
+							wTradeTx = "\n\n";
+							wTradeTx = wTradeTx + "   装備中の " + CDataBase.ItemDB.Nm[wOldIdx] + " は、\n";
+							wTradeTx = wTradeTx + "　 " + wTradeIn + " G でお引き取りします！";
 						}
-						num7 = 5;
+						wSlot = 5;
 					}
-					if (num6 == 3)
+					if (wType == 3)
 					{
 						if (CDataBase.InvenDB.ItemNo[6] >= 1)
 						{
-							num3 = Array.IndexOf(CDataBase.ItemDB.No, CDataBase.InvenDB.ItemNo[6]);
-							num4 = (int)((float)(CDataBase.ItemDB.Gol[num3] / 2) / (float)CDataBase.ItemDB.Tai[num3] * (float)CDataBase.InvenDB.UseCnt[6]);
-							str = "\n\n";
-							str = str + "   装備中の " + CDataBase.ItemDB.Nm[num3] + " は、\n";
-							str = str + "　 " + num4 + " G でお引き取りします！";
+							wOldIdx = Array.IndexOf(CDataBase.ItemDB.No, CDataBase.InvenDB.ItemNo[6]);
+							wTradeIn = (int)((float)(CDataBase.ItemDB.Gol[wOldIdx] / 2) / CDataBase.ItemDB.Tai[wOldIdx] * CDataBase.InvenDB.UseCnt[6]);
+							wTradeTx = "\n\n";
+							wTradeTx = wTradeTx + "   装備中の " + CDataBase.ItemDB.Nm[wOldIdx] + " は、\n";
+							wTradeTx = wTradeTx + "　 " + wTradeIn + " G でお引き取りします！";
 						}
-						num7 = 6;
+						wSlot = 6;
 					}
-					if (num5 <= 0)
+					if (wErr <= 0)
 					{
-						text = "＊ " + CDataBase.ItemDB.Nm[num2] + " ですか？\n";
-						text = text + "　 " + inVal + " G でお譲りしますよ!" + str;
+						wMsg = "＊ " + CDataBase.ItemDB.Nm[wIdx] + " ですか？\n";
+						wMsg = wMsg + "　 " + inVal + " G でお譲りしますよ!" + wTradeTx;
 						// Hands the purchase to the caller. Index 0 is the net gold change
 						// (trade-in minus price), 1 is the item number, 2 is the target slot, and
 						// 3 is the new item's full durability.
-						CDataBase.tmp_Data_int[0] = num4 - inVal;
-						CDataBase.tmp_Data_int[1] = num;
-						CDataBase.tmp_Data_int[2] = num7;
-						CDataBase.tmp_Data_int[3] = CDataBase.ItemDB.Tai[num2];
-						MsgTMP.text = text;
+						CDataBase.tmp_Data_int[0] = wTradeIn - inVal;
+						CDataBase.tmp_Data_int[1] = wItmNo;
+						CDataBase.tmp_Data_int[2] = wSlot;
+						CDataBase.tmp_Data_int[3] = CDataBase.ItemDB.Tai[wIdx];
+						MsgTMP.text = wMsg;
 					}
 				}
 			}
-			if (yPos <= 1 || num5 == 1)
+			if (yPos <= 1 || wErr == 1)
 			{
 				Display_Village_Shop(26, 0);
 			}
-			else if (num5 == 2)
+			else if (wErr == 2)
 			{
-				MsgTMP.text = text;
+				MsgTMP.text = wMsg;
 			}
 		}
 	}
@@ -440,7 +438,7 @@ public class CShopKanri : MonoBehaviour
 	/// </summary>
 	public void Bukiya_SellList()
 	{
-		int num = 0;
+		int wCnt = 0;
 		if (CDataBase.tmp_Bukiya_Cre == 0)
 		{
 			for (int i = 0; i < CDataBase.tmp_Bukiya_Itm.Length; i++)
@@ -451,8 +449,8 @@ public class CShopKanri : MonoBehaviour
 			{
 				if (CDataBase.ItemDB.Add[j] == 3)
 				{
-					CDataBase.tmp_Bukiya_Itm[num] = CDataBase.ItemDB.No[j];
-					num++;
+					CDataBase.tmp_Bukiya_Itm[wCnt] = CDataBase.ItemDB.No[j];
+					wCnt++;
 				}
 			}
 		}
