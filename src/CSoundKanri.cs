@@ -28,16 +28,16 @@ public class CSoundKanri : MonoBehaviour
 	/// </summary>
 	public void Load_SoundData()
 	{
-		BGMKanri = UnityEngine.Object.Instantiate(Resources.Load("Prefab/BGMKanri", typeof(GameObject))) as GameObject;
-		SEKanri = UnityEngine.Object.Instantiate(Resources.Load("Prefab/SEKanri", typeof(GameObject))) as GameObject;
+		BGMKanri = Instantiate(Resources.Load("Prefab/BGMKanri", typeof(GameObject))) as GameObject;
+		SEKanri = Instantiate(Resources.Load("Prefab/SEKanri", typeof(GameObject))) as GameObject;
 		BGMKanri.name = "BGMKanri";
 		SEKanri.name = "SEKanri";
 		updVol_BGM = CDataBase.ConfigDB.BGM_Vol;
 		updVol_SE = CDataBase.ConfigDB.SE_Vol;
 		// Both audio objects survive scene loads, so music carries across scenes. This method
 		// should therefore run only once.
-		UnityEngine.Object.DontDestroyOnLoad(BGMKanri);
-		UnityEngine.Object.DontDestroyOnLoad(SEKanri);
+		DontDestroyOnLoad(BGMKanri);
+		DontDestroyOnLoad(SEKanri);
 		BGMClip[1] = Resources.Load("Sound/BGM01", typeof(AudioClip)) as AudioClip;
 		BGMClip[2] = Resources.Load("Sound/BGM02", typeof(AudioClip)) as AudioClip;
 		BGMClip[3] = Resources.Load("Sound/BGM03", typeof(AudioClip)) as AudioClip;
@@ -81,7 +81,7 @@ public class CSoundKanri : MonoBehaviour
 		else if (!wOBJ.GetComponent<AudioSource>().isPlaying || !(wOBJ.GetComponent<AudioSource>().clip == BGMClip[wBGMNo]))
 		{
 			wOBJ.GetComponent<AudioSource>().clip = BGMClip[wBGMNo];
-			wOBJ.GetComponent<AudioSource>().volume = (float)CDataBase.ConfigDB.BGM_Vol / 100f;
+			wOBJ.GetComponent<AudioSource>().volume = CDataBase.ConfigDB.BGM_Vol / 100f;
 			wOBJ.GetComponent<AudioSource>().loop = true;
 			wOBJ.GetComponent<AudioSource>().time = 0f;
 			wOBJ.GetComponent<AudioSource>().Play();
@@ -94,7 +94,7 @@ public class CSoundKanri : MonoBehaviour
 		{
 			wOBJ = SEKanri;
 		}
-		wOBJ.GetComponent<AudioSource>().volume = (float)CDataBase.ConfigDB.SE_Vol / 100f;
+		wOBJ.GetComponent<AudioSource>().volume = CDataBase.ConfigDB.SE_Vol / 100f;
 		wOBJ.GetComponent<AudioSource>().PlayOneShot(SEClip[wSENo]);
 	}
 
@@ -137,17 +137,17 @@ public class CSoundKanri : MonoBehaviour
 			}
 			svVol_BGM = 0;
 		}
-		float num = (float)updVol_BGM * 0.01f;
-		if (num > 0.99f)
+		float wVol = updVol_BGM * 0.01f;
+		if (wVol > 0.99f)
 		{
-			num = 1f;
+			wVol = 1f;
 		}
-		if (num < 0.01f)
+		if (wVol < 0.01f)
 		{
-			num = 0f;
+			wVol = 0f;
 		}
 		// This previews the volume only. ConfigDB is untouched until VolumeUpd_Enter.
-		BGMKanri.GetComponent<AudioSource>().volume = num;
+		BGMKanri.GetComponent<AudioSource>().volume = wVol;
 	}
 
 	public void VolumeUpd_SE(int optSW)
@@ -184,18 +184,18 @@ public class CSoundKanri : MonoBehaviour
 			}
 			svVol_SE = 0;
 		}
-		float num = (float)updVol_SE * 0.01f;
-		if (num > 0.99f)
+		float wVol = updVol_SE * 0.01f;
+		if (wVol > 0.99f)
 		{
-			num = 1f;
+			wVol = 1f;
 		}
-		if (num < 0.01f)
+		if (wVol < 0.01f)
 		{
-			num = 0f;
+			wVol = 0f;
 		}
 		// Plays SE 1 so the player hears the new effect volume straight away.
 		SEKanri.GetComponent<AudioSource>().clip = SEClip[1];
-		SEKanri.GetComponent<AudioSource>().volume = num;
+		SEKanri.GetComponent<AudioSource>().volume = wVol;
 		SEKanri.GetComponent<AudioSource>().Play();
 	}
 
@@ -248,45 +248,45 @@ public class CSoundKanri : MonoBehaviour
 
 	public string Get_SoundVolume(int optSW)
 	{
-		string text = "";
-		string text2 = "";
+		string wTx = "";
+		string wPad = "";
 		if (optSW == 0)
 		{
 			// Pads the number to three characters so the column stays aligned: " 50" and "  5".
 			if (updVol_BGM <= 99)
 			{
-				text2 = " ";
+				wPad = " ";
 			}
 			if (updVol_BGM <= 9)
 			{
-				text2 = "  ";
+				wPad = "  ";
 			}
-			text += "＊ ＢＧＭ音量を変更します。\n\n";
-			text = text + "　 現在のＢＧＭ音量：" + text2 + updVol_BGM + "\n";
-			text += "　 （初期値　　　　： 10）";
+			wTx += "＊ ＢＧＭ音量を変更します。\n\n";
+			wTx = wTx + "　 現在のＢＧＭ音量：" + wPad + updVol_BGM + "\n";
+			wTx += "　 （初期値　　　　： 10）";
 			if (svVol_BGM >= 1)
 			{
-				text += "\n\n【設定保存】ＢＧＭ音量を変更しました。";
+				wTx += "\n\n【設定保存】ＢＧＭ音量を変更しました。";
 			}
 		}
 		else
 		{
 			if (updVol_SE <= 99)
 			{
-				text2 = " ";
+				wPad = " ";
 			}
 			if (updVol_SE <= 9)
 			{
-				text2 = "  ";
+				wPad = "  ";
 			}
-			text += "＊ ＳＥ音量を変更します。\n\n";
-			text = text + "　 現在のＳＥ音量：" + text2 + updVol_SE + "\n";
-			text += "　 （初期値　　　： 30）";
+			wTx += "＊ ＳＥ音量を変更します。\n\n";
+			wTx = wTx + "　 現在のＳＥ音量：" + wPad + updVol_SE + "\n";
+			wTx += "　 （初期値　　　： 30）";
 			if (svVol_SE >= 1)
 			{
-				text += "\n\n【設定保存】ＳＥ音量を変更しました。";
+				wTx += "\n\n【設定保存】ＳＥ音量を変更しました。";
 			}
 		}
-		return text;
+		return wTx;
 	}
 }
