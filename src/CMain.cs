@@ -271,10 +271,10 @@ public class CMain : MonoBehaviour
         int WTenmetTyp = 0;
         int WOk = 0;
         Vector2 WSelKY = Vector2.zero;
-        int WKUp = 0;
-        int WKDwn = 0;
+        int WKX = 0;
+        int WKY = 0;
         int WExit = 0;
-        int WGoToTitle = 0;
+        int WUserEdit = 0;
         int WScreen = 0;
 
         // InputAction 用の初期化
@@ -388,15 +388,15 @@ public class CMain : MonoBehaviour
         // 各場面でのキー入力を受付
         WSelKY = this.act_Navigate.ReadValue<Vector2>();
 
-        // WKUp takes the horizontal result and WKDwn the vertical one. Each is ±1 on the first
+        // WKX takes the horizontal result and WKY the vertical one. Each is ±1 on the first
         // push and ±2 on held repeats.
         int[] WKResult = this.Proc_Cursor(WSelKY, 0, WTenmetTyp);
-        WKUp = WKResult[0];
-        WKDwn = WKResult[1];
+        WKX = WKResult[0];
+        WKY = WKResult[1];
         if (this.act_EnterKey.WasPressedThisFrame()) { WOk = 1; }
         if (this.act_CancelKey.WasPressedThisFrame()) { WExit = 1; }
         if (this.act_ScreenSize.WasPressedThisFrame()) { WScreen = 1; }
-        if (this.act_UserEdit.WasPressedThisFrame()) { WGoToTitle = 1; }
+        if (this.act_UserEdit.WasPressedThisFrame()) { WUserEdit = 1; }
 
         // 戦闘以外の(アイテム画面)キー入力時の処理
         if (WTenmetTyp >= 1)
@@ -404,7 +404,7 @@ public class CMain : MonoBehaviour
             // Shortcut on an item row: a left push opens the item detail pop-up (31). In the
             // weapon shop (26) it shows the shop stock instead of the inventory, and WFlag1 tells
             // ItemStatus_Disp which list to use.
-            if (WTenmetTyp <= 2 && SelPos >= 2 && WKUp <= -1)
+            if (WTenmetTyp <= 2 && SelPos >= 2 && WKX <= -1)
             {
                 int WOk2 = 0;
                 int WFlag1 = 0;
@@ -427,7 +427,7 @@ public class CMain : MonoBehaviour
             }
             // Right push on a filled inventory slot opens the discard confirmation (92). Only in
             // mode 1 scenes.
-            if (WTenmetTyp == 1 && SelPos >= 2 && WKUp >= 1 && CDataBase.InvenDB.ItemNo[SelPos - 2] > 0)
+            if (WTenmetTyp == 1 && SelPos >= 2 && WKX >= 1 && CDataBase.InvenDB.ItemNo[SelPos - 2] > 0)
             {
                 this.saveSW = this.CtrlSW;
                 this.CtrlSW = 92;
@@ -490,7 +490,7 @@ public class CMain : MonoBehaviour
         // オープニング、エンディング時の処理
         if (CtrlSW <= -1 || CtrlSW >= 101)
         {
-            int[] wRecvKey = new int[] { WKUp, WKDwn, WOk, WExit, WGoToTitle };
+            int[] wRecvKey = new int[] { WKX, WKY, WOk, WExit, WUserEdit };
             this.OP_and_ED_Proc(wRecvKey);
             return;
         }
@@ -837,13 +837,13 @@ public class CMain : MonoBehaviour
         {
             // Moving the cursor redraws the church menu. Left and right on row 5 (BGM) or row 6
             // (SE) change that volume.
-            if (WKUp != 0 || WKDwn != 0)
+            if (WKX != 0 || WKY != 0)
             {
                 this.cShop.Display_Village_Shop(this.CtrlSW, this.SelPos);
                 if (SelPos >= 5 && SelPos <= 6)
                 {
-                    if (WKUp != 0 && SelPos == 5) { cSound.VolumeUpd_BGM(WKUp); }
-                    if (WKUp != 0 && SelPos == 6) { cSound.VolumeUpd_SE(WKUp); }
+                    if (WKX != 0 && SelPos == 5) { cSound.VolumeUpd_BGM(WKX); }
+                    if (WKX != 0 && SelPos == 6) { cSound.VolumeUpd_SE(WKX); }
                     string WString = cSound.Get_SoundVolume(SelPos - 5);
                     if (WString != this.MsgTMP.text) { this.MsgTMP.text = WString; }
                 }
@@ -995,7 +995,7 @@ public class CMain : MonoBehaviour
                 }
             }
             // The healer message replaces the shop text only on row 1. Other rows redraw the shop.
-            if (WKUp != 0 || WKDwn != 0 || WOk != 0 || WExit != 0)
+            if (WKX != 0 || WKY != 0 || WOk != 0 || WExit != 0)
             {
                 if (this.SelPos != 1)
                 {
@@ -1056,7 +1056,7 @@ public class CMain : MonoBehaviour
                     this.MsgTMP.text = wText;
                 }
             }
-            if (WKUp != 0 || WKDwn != 0)
+            if (WKX != 0 || WKY != 0)
             {
                 if (this.SelPos == 0)
                 {
@@ -1114,7 +1114,7 @@ public class CMain : MonoBehaviour
                     this.MsgTMP.text += "\n\n＊ 毎度ありがとうございます。";
                 }
             }
-            if (WKUp != 0 || WKDwn != 0)
+            if (WKX != 0 || WKY != 0)
             {
                 if (this.SelPos == 0)
                 {
@@ -1186,7 +1186,7 @@ public class CMain : MonoBehaviour
                     }
                 }
             }
-            if (WKUp != 0 || WKDwn != 0)
+            if (WKX != 0 || WKY != 0)
             {
                 if (this.SelPos == 0)
                 {
